@@ -111,7 +111,7 @@ namespace Music_Store.Controllers
 
                     HttpPostedFileBase file = Request.Files["uploadedfile"];
                     string fileName = Path.GetFileName(file.FileName);
-                    string songsFolder = Path.GetFullPath(Server.MapPath("~\\Songs\\"));
+                    string songsFolder = Path.GetFullPath(Server.MapPath("~/Songs/"));
                     string fullPath = Path.GetFullPath(Path.Combine(songsFolder, fileName));
                     if (string.IsNullOrEmpty(fileName)
                         || !string.Equals(Path.GetDirectoryName(fullPath),

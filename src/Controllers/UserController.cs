@@ -71,7 +71,7 @@ namespace Music_Store.Controllers
                 //bind all songs with audio players
                
                     x = x + "<div style='margin-left:16.5%;'><label>"
-                    + song.name + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/song.name.ToLower()' type='audio/mpeg' /></audio><br /> </div>";
+                    + song.name + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/" + song.location + "' type='audio/mpeg' /></audio><br /> </div>";
               
 
                 x += "<div class='btn btn-group' style='margin-left:16%;'><label id='totallikes" + song.Id + "'>" + song.Likes.Count() + " likes</label>";
@@ -97,7 +97,7 @@ namespace Music_Store.Controllers
 
                 x += "<button name='addtoplaylist' class='btn-success btn-xs'><span class='glyphicon glyphicon-music'></span>&nbsp;Add to playlist</button></div>" +
                              "<div><textarea name='comment' id='comment' placeholder='type Comments...' style='margin-left:17%;width:45%;'></textarea><br />" +
-                             "<button name='postcom' id='postcom' onclick='saveComment+song.Id' class='btn-primary btn-xs' style='margin-left:47.5%;'><span class='glyphicon glyphicon-comment'></span>&nbsp;Post Comment</button></div>";
+                             "<button name='postcom' id='postcom' onclick='saveComment(" + song.Id + ", this)' class='btn-primary btn-xs' style='margin-left:47.5%;'><span class='glyphicon glyphicon-comment'></span>&nbsp;Post Comment</button></div>";
 
             }
             //return back the string as a jsonresult
@@ -116,7 +116,7 @@ namespace Music_Store.Controllers
                 //bind all songs with audio players
                 
                     x = x + "<div style='margin-left:16.5%;'><label>"
-                    + song.name + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/song.name.ToLower()' type='audio/mpeg' /></audio><br /> </div>";
+                    + song.name + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/" + song.location + "' type='audio/mpeg' /></audio><br /> </div>";
                
 
                 x += "<div class='btn btn-group' style='margin-left:16%;'><label id='totallikes" + song.Id + "'>" + song.Likes.Count() + " likes</label>";
@@ -142,7 +142,7 @@ namespace Music_Store.Controllers
 
                 x += "<button name='addtoplaylist' class='btn-success btn-xs'><span class='glyphicon glyphicon-music'></span>&nbsp;Add to playlist</button></div>" +
                              "<div><textarea name='comment' id='comment' placeholder='type Comments...' style='margin-left:17%;width:45%;'></textarea><br />" +
-                             "<button name='postcom' id='postcom' onclick='saveComment+song.Id' class='btn-primary btn-xs' style='margin-left:47.5%;'><span class='glyphicon glyphicon-comment'></span>&nbsp;Post Comment</button></div>";
+                             "<button name='postcom' id='postcom' onclick='saveComment(" + song.Id + ", this)' class='btn-primary btn-xs' style='margin-left:47.5%;'><span class='glyphicon glyphicon-comment'></span>&nbsp;Post Comment</button></div>";
 
             }
             //return back the string as a jsonresult
@@ -271,7 +271,7 @@ namespace Music_Store.Controllers
                     // Save the file to the Songs folder.
 
                     string filename = Path.GetFileName(file.FileName);
-                    string songsFolder = Path.GetFullPath(Server.MapPath("~\\Songs\\"));
+                    string songsFolder = Path.GetFullPath(Server.MapPath("~/Songs/"));
                     if (!songsFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                         songsFolder += Path.DirectorySeparatorChar;
                     string savePath = Path.GetFullPath(Path.Combine(songsFolder, filename));

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Music_Store.MvcApplication" Language="C#" %>
