@@ -26,5 +26,5 @@ function saveComment(id, button) {
 function checkName(input) {
     fetch("/User/CheckName", { method: "POST", body: new URLSearchParams({ name: input.value }) })
         .then(function (r) { return r.json(); })
-        .then(function (free) { document.getElementById("namecheck").innerText = free ? "" : "User name is taken"; });
+        .then(function (free) { document.getElementById("namecheck").innerText = free ? "User name is free" : "User name is taken"; });
 }
