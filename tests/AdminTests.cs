@@ -38,8 +38,11 @@ namespace Music_Store.Tests
             user.Get("User/Comment?comment=hi&s=" + song);
             SignIn();
             int id = IdOf(name, admin.Get("Admin/ViewAllUsers"));
-            Assert.Contains("value=\"" + name + "@example.org\"", admin.Get("Admin/Update/" + id));
-            Assert.Contains(name + "x", admin.Post("Admin/Edit", "Id", id.ToString(), "name", name + "x", "email", "e", "password", "pw"));
+            string update = admin.Get("Admin/Update/" + id);
+            Assert.Contains("value=\"" + name + "@example.org\"", update);
+            Assert.DoesNotContain("value=\"pw\"", update);
+            Assert.Contains(name + "x", admin.Post("Admin/Edit", "Id", id.ToString(), "name", name + "x", "email", name + "@example.net", "password", "pw2"));
+            Assert.Contains(name + "x <a", new Browser().Post("User/validateSignIn", "email", name + "@example.net", "password", "pw2"));
             Assert.DoesNotContain(name, admin.Get("Admin/Delete/" + id));
         }
 

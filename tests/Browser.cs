@@ -50,11 +50,13 @@ namespace Music_Store.Tests
             return name;
         }
 
-        // a new song, uploaded by this browser; gives its id
+        // a new song, uploaded by a new signed-in user; gives its id
         public int NewSong(string name, string singer = "Adele", string category = "Pop")
         {
-            Upload("User", name + ".mp3", singer, category);
-            return int.Parse(Regex.Match(Get("User/Search4?search=" + name), @"like\((\d+)\)").Groups[1].Value);
+            var uploader = new Browser();
+            uploader.Register();
+            uploader.Upload("User", name + ".mp3", singer, category);
+            return int.Parse(Regex.Match(Get("User/Search4?search=" + Uri.EscapeDataString(name)), @"like\((\d+)\)").Groups[1].Value);
         }
 
         private static string Read(HttpResponseMessage response)

@@ -56,6 +56,9 @@ namespace Music_Store.Tests
         public void UploadedSongPlaysFromSongs()
         {
             string name = Browser.NewName();
+            Assert.Contains("<h2>Sign in</h2>", browser.Upload("User", name + ".mp3", "Adele", "Pop"));
+            browser.Register();
+            Assert.Contains("Upload a song", browser.Upload("User", name + ".html", "Adele", "Pop"));
             browser.Upload("User", name + ".mp3", "Adele", "Pop");
             Assert.Contains("/Songs/" + name + ".mp3", browser.Get("User/Playlist"));
             Assert.Equal(3, browser.Get("Songs/" + name + ".mp3").Length);
@@ -81,6 +84,10 @@ namespace Music_Store.Tests
             string found = browser.Get("User/Search4?search=" + name.Substring(2));
             Assert.Contains("src=\\u0027/Songs/" + name + ".mp3\\u0027", found);
             Assert.Contains("saveComment(" + id + ", this)", found);
+            browser.NewSong(name + " & Jerry's <3", "Adele", "Rock");
+            string marked = browser.Get("User/Search4?search=" + name);
+            Assert.Contains("Jerry&#39;s &lt;3\\u003c/label", marked);
+            Assert.DoesNotContain("\\u003c3", marked);
             Assert.Contains(name, browser.Get("User/Search3?category=Rock&search=" + name));
             Assert.Equal("\"\"", browser.Get("User/Search3?category=Pop&search=" + name));
             Assert.Equal("\"\"", browser.Get("User/Search4?search=" + Browser.NewName()));

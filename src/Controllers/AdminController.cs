@@ -116,7 +116,8 @@ namespace Music_Store.Controllers
                     if (string.IsNullOrEmpty(fileName)
                         || !string.Equals(Path.GetDirectoryName(fullPath),
                             songsFolder.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar),
-                            StringComparison.OrdinalIgnoreCase))
+                            StringComparison.OrdinalIgnoreCase)
+                        || !MimeMapping.GetMimeMapping(fileName).StartsWith("audio/"))
                     {
                         return RedirectToAction("Upload", "Admin");
                     }
@@ -271,6 +272,13 @@ namespace Music_Store.Controllers
             {
                 return RedirectToAction("Index", "Admin");
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                ctx.Dispose();
+            base.Dispose(disposing);
         }
     }
 

@@ -71,7 +71,7 @@ namespace Music_Store.Controllers
                 //bind all songs with audio players
                
                     x = x + "<div style='margin-left:16.5%;'><label>"
-                    + song.name + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/" + song.location + "' type='audio/mpeg' /></audio><br /> </div>";
+                    + HttpUtility.HtmlEncode(song.name) + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/" + HttpUtility.HtmlEncode(song.location) + "' type='audio/mpeg' /></audio><br /> </div>";
               
 
                 x += "<div class='btn btn-group' style='margin-left:16%;'><label id='totallikes" + song.Id + "'>" + song.Likes.Count() + " likes</label>";
@@ -116,7 +116,7 @@ namespace Music_Store.Controllers
                 //bind all songs with audio players
                 
                     x = x + "<div style='margin-left:16.5%;'><label>"
-                    + song.name + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/" + song.location + "' type='audio/mpeg' /></audio><br /> </div>";
+                    + HttpUtility.HtmlEncode(song.name) + "</label><br /><audio controls='controls' style='width:80%;'><source src='/Songs/" + HttpUtility.HtmlEncode(song.location) + "' type='audio/mpeg' /></audio><br /> </div>";
                
 
                 x += "<div class='btn btn-group' style='margin-left:16%;'><label id='totallikes" + song.Id + "'>" + song.Likes.Count() + " likes</label>";
@@ -262,6 +262,8 @@ namespace Music_Store.Controllers
         [HttpPost]
         public ActionResult UploadSong(string singerName,string category,string uploadBy)
         {//to upload song by user..a song from user computer
+            if (Session["user"] == null)//only signed-in users may upload
+                return RedirectToAction("SignIn", "User");
             try
             {
                 
@@ -275,7 +277,8 @@ namespace Music_Store.Controllers
                     if (!songsFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
                         songsFolder += Path.DirectorySeparatorChar;
                     string savePath = Path.GetFullPath(Path.Combine(songsFolder, filename));
-                    if (string.IsNullOrEmpty(filename) || !savePath.StartsWith(songsFolder, StringComparison.OrdinalIgnoreCase))
+                    if (string.IsNullOrEmpty(filename) || !savePath.StartsWith(songsFolder, StringComparison.OrdinalIgnoreCase)
+                        || !MimeMapping.GetMimeMapping(filename).StartsWith("audio/"))
                         return RedirectToAction("Upload", "User");
 
                     file.SaveAs(savePath);
@@ -355,6 +358,13 @@ namespace Music_Store.Controllers
                 return View();
             }
             
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                ctx.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

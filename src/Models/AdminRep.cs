@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Web.Helpers;
+using Microsoft.EntityFrameworkCore;
 
 namespace Music_Store.Models
 {
@@ -26,6 +28,10 @@ namespace Music_Store.Models
 
         public void saveUpdate(User user)
         {
+            if (user.password != ctx.Users.AsNoTracking().First(x => x.Id == user.Id).password)
+            {
+                user.password = Crypto.HashPassword(user.password);
+            }
             ctx.Users.Update(user);
             ctx.SaveChanges();
         }
@@ -64,6 +70,7 @@ namespace Music_Store.Models
             {
                 return "1";
             }
+            admin.password = Crypto.HashPassword(admin.password);
             ctx.Admins.Add(admin);
             ctx.SaveChanges();
             return "0";
@@ -71,7 +78,7 @@ namespace Music_Store.Models
 
         public Admin validate(Admin admin)
         {
-            return ctx.Admins.FirstOrDefault(x => x.username.Equals(admin.username) && x.password.Equals(admin.password));
+            return ctx.Admins.Where(x => x.username.Equals(admin.username)).AsEnumerable().FirstOrDefault(x => Crypto.VerifyHashedPassword(x.password, admin.password));
         }
     }
 }

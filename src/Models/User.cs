@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Music_Store.Models
 {
     public class User
@@ -5,6 +7,7 @@ namespace Music_Store.Models
         public int Id { get; set; }
         public string name { get; set; }
         public string email { get; set; }
+        [DisplayFormat(ConvertEmptyStringToNull = false)]
         public string password { get; set; }
     }
 }

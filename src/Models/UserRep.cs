@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Web.Helpers;
 
 namespace Music_Store.Models
 {
@@ -30,7 +31,7 @@ namespace Music_Store.Models
 
         public User validate(User user)
         {
-            return ctx.Users.FirstOrDefault(x => x.email.Equals(user.email) && x.password.Equals(user.password));
+            return ctx.Users.Where(x => x.email.Equals(user.email)).AsEnumerable().FirstOrDefault(x => Crypto.VerifyHashedPassword(x.password, user.password));
         }
 
         public bool checkUser(string name)
@@ -44,6 +45,7 @@ namespace Music_Store.Models
             {
                 return "2";
             }
+            user.password = Crypto.HashPassword(user.password);
             ctx.Users.Add(user);
             ctx.SaveChanges();
             return "1";

@@ -4,4 +4,5 @@ CREATE TABLE "SongsInfoes" ("Id" serial PRIMARY KEY, name text, "singerName" tex
 CREATE TABLE "Likes" ("Id" serial PRIMARY KEY, "songId" int NOT NULL REFERENCES "SongsInfoes" ON DELETE CASCADE, "userId" int NOT NULL REFERENCES "Users" ON DELETE CASCADE);
 CREATE TABLE "Comments" ("Id" serial PRIMARY KEY, "songId" int NOT NULL REFERENCES "SongsInfoes" ON DELETE CASCADE, "userId" int NOT NULL REFERENCES "Users" ON DELETE CASCADE, com text);
 CREATE TABLE "Messages" ("Id" serial PRIMARY KEY, name text, email text, message text);
-INSERT INTO "Admins" (username, password) VALUES ('admin', 'admin');
+-- the seeded admin: user name admin, password admin (stored as System.Web.Helpers.Crypto.HashPassword gives it)
+INSERT INTO "Admins" (username, password) VALUES ('admin', 'AOX3kADRgruelHcH/MksN+jEvIycwRP/5jLerUmtK5jMDkNi4vICuzz0gWgZ4awIEg==');
