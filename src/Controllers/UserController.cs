@@ -61,8 +61,7 @@ namespace Music_Store.Controllers
         //to return search result based on category using ajax
         public JsonResult Search3(string search, string category)
         {
-            List<SongsInfo> allSongs = new List<SongsInfo>();
-            allSongs = rep.getSearchSongs(search, category);//use repository method to return list of songs
+            List<SongsInfo> allSongs = rep.getSearchSongs(search, category);//use repository method to return list of songs
 
             string x = "";
 
@@ -106,8 +105,7 @@ namespace Music_Store.Controllers
         //to return search result using ajax
         public JsonResult Search4(string search)
         {
-            List<SongsInfo> allSongs = new List<SongsInfo>();
-            allSongs = rep.getSearchSongs2(search);//use repository method to return list of songs
+            List<SongsInfo> allSongs = rep.getSearchSongs2(search);//use repository method to return list of songs
 
             string x = "";
 
