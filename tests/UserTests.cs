@@ -15,7 +15,7 @@ namespace Music_Store.Tests
         }
 
         [Fact]
-        public void PagesLinkToTheirJobs()
+        public void PagesLinkToTheirActions()
         {
             Assert.Contains("Welcome", browser.Get("User/RegisteredIndex"));
             Assert.Contains("About", browser.Get("User/About"));
