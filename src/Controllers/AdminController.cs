@@ -45,8 +45,7 @@ namespace Music_Store.Controllers
         {
             if (Session["admin"] != null)
             {
-                var lis = rep.getAllUsers();
-                return View(lis);
+                return View(rep.getAllUsers());
             }
             else
             {
@@ -122,10 +121,9 @@ namespace Music_Store.Controllers
                         return RedirectToAction("Upload", "Admin");
                     }
                     file.SaveAs(fullPath);
-                    string location = fileName;
 
 
-                    rep.uploadSong(singerName, category, uploadBy, location);
+                    rep.uploadSong(singerName, category, uploadBy, fileName);
 
 
                     return RedirectToAction("Home", "Admin");

@@ -319,8 +319,8 @@ namespace Music_Store.Controllers
             if (Session["user"] != null)//when user is logged in 
             { var user = (User)(Session["user"]);
             rep.like(s, user);}
-              var s1=(ctx.SongsInfoes.FirstOrDefault(n => n.Id == s));
-             return s1.Likes.Count() + " likes";
+              var song=ctx.SongsInfoes.FirstOrDefault(n => n.Id == s);
+             return song.Likes.Count() + " likes";
               
 
         }
@@ -330,8 +330,8 @@ namespace Music_Store.Controllers
             if (Session["user"] != null)
             { var user = (User)(Session["user"]);
             rep.unlike(s, user);}
-              var s1=(ctx.SongsInfoes.FirstOrDefault(n => n.Id == s));
-              return s1.Likes.Count() + " likes";
+              var song=ctx.SongsInfoes.FirstOrDefault(n => n.Id == s);
+              return song.Likes.Count() + " likes";
           
         }
 
